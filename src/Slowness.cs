@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class Slowness : MonoBehaviour 
+{
+	void Start () 
+	{
+	}
+	
+	void Update () 
+	{
+	}
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class ViewCheck : MonoBehaviour 
+{
+	public static bool IsInCamView (Camera cam, GameObject obj)
+	{
+		Plane[] cameraFrustromPlanes = GeometryUtility.CalculateFrustumPlanes(cam);
+		// Tests collider bounds against the frustum: partial overlap counts and occlusion is
+		// ignored.
+		return GeometryUtility.TestPlanesAABB(cameraFrustromPlanes, obj.collider.bounds);
+	}
+	
+}
