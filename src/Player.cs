@@ -23,6 +23,7 @@ public class Player : MonoBehaviour
 	
 	public Renderer m;
 	public bool end = false;
+	public bool frozen = false;
 	
 	void Start () 
 	{
@@ -47,8 +48,8 @@ public class Player : MonoBehaviour
 		// Reapplied every frame so the cursor lock returns after it is released.
 		Screen.lockCursor = true;
 		
-		_animator.SetFloat("Speed", Input.GetAxis("Vertical"));			
-		_animator.SetFloat("Strafe", Input.GetAxis("Horizontal"));	
+		_animator.SetFloat("Speed", frozen ? 0 : Input.GetAxis("Vertical"));			
+		_animator.SetFloat("Strafe", frozen ? 0 : Input.GetAxis("Horizontal"));	
 	
 		Ray r = new Ray(Camera.main.transform.position, Camera.main.transform.forward);
 		
@@ -118,5 +119,15 @@ public class Player : MonoBehaviour
 	public void End()
 	{
 		end = true;
+	}
+	
+	void Freeze()
+	{
+		frozen = true;
+	}
+	
+	void Unfreeze()
+	{
+		frozen = false;
 	}
 }

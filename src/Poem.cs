@@ -74,6 +74,10 @@ public class Poem : MonoBehaviour
 	
 	public void Reset()
 	{
+		lastViewedID = -1;
+		_timer = 4;
+		for(int i = 0; i < texts.Count; i++)
+			texts[i].Reset();
 	}
 	
 	void OnDrawGizmos()
