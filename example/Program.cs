@@ -27,11 +27,10 @@ static class Program
 			Host.Frame(0.1f);
 	}
 
-	// The player walks to a spot and looks at a point there.
-	static void WalkTo(Player player, float x, float z, float lookX, float lookZ)
+	// Where the player's walk takes it, looking ahead along +z.
+	static void WalkTo(Player player, float x, float z)
 	{
 		player.transform.position = new Vector3(x, 0, z);
-		player.transform.LookAt(new Vector3(lookX, 0, lookZ));
 		Run(0.1f);
 	}
 
@@ -40,7 +39,7 @@ static class Program
 		new GameObject("Menu").AddComponent<SelectGameType>();
 		Host.Release("Alpha1");
 		Run(0.1f);
-		Console.WriteLine("Menu: key 1 pressed, level loaded: " + Application.loadedLevelName);
+		Console.WriteLine("Menu, key 1: level loaded: " + Application.loadedLevelName);
 		Host.Clear();
 
 		var player = Make<Player>("Player", 0, 0);
@@ -77,29 +76,26 @@ static class Program
 		pedestal.player = player;
 		pedestal.tokens = new[] { Hidden("Token", pedestal) };
 		pedestal.ges = new[] { Make<GlowEffect>("Glow1", 0, 0), Make<GlowEffect>("Glow2", 0, 0) };
-		Run(0.1f);
-		Console.WriteLine("Level: player at " + player.transform.position + ", cursor locked: " + Screen.lockCursor);
 
-		WalkTo(player, 0, 3.5f, 0, 5);
+		WalkTo(player, 0, 3.5f);
 		Host.Release("Fire1");
 		Run(0.1f);
-		Console.WriteLine("Fire1 at the orb: holds the object: " + player.theObject.activeSelf + ", door opening: " + door.isPlaying);
-		foreach (var (x, name) in new[] { (6f, "first"), (-6f, "second") })
+		Console.WriteLine("Orb taken: " + player.aquiredObject + ", door opening: " + door.isPlaying);
+		foreach (var (x, name) in new[] { (6f, "First"), (-6f, "Second") })
 		{
-			WalkTo(player, x, 10.5f, x, 12);
+			WalkTo(player, x, 10.5f);
 			Host.Release("Fire1");
 			Run(0.1f);
-			Console.WriteLine("Fire1 at the " + name + " idol: holds idols " + player.aquiredIdol1 + "/" + player.aquiredIdol2
-				+ ", fountain stages on: " + ef.stage1.activeSelf + "/" + ef.stage2.activeSelf + "/" + ef.stage3.activeSelf);
+			Console.WriteLine(name + " idol taken: " + player.aquiredIdol1 + "/" + player.aquiredIdol2 + ", fountain stages 2/3 on: " + ef.stage2.activeSelf + "/" + ef.stage3.activeSelf);
 		}
 
-		WalkTo(player, 0, 16, 0, 20);
+		WalkTo(player, 0, 16);
 		Host.Press("Fire1");
 		Run(0.1f);
-		Console.WriteLine("Fire1 at the pedestal: held items shown: " + player.theObject.activeSelf + ", token shown: " + pedestal.tokens[0].activeSelf);
+		Console.WriteLine("Fire1 at the pedestal: held items shown: " + player.theObject.activeSelf + ", tokens shown: " + pedestal.tokens[0].activeSelf);
 		Run(1.5f);
-		Console.WriteLine("The glow flickers on: " + pedestal.ges[0].enabled + ", fading to black: " + player.end);
+		Console.WriteLine("Glow on: " + pedestal.ges[0].enabled + ", fading to black: " + player.end);
 		Run(2);
-		Console.WriteLine("Level loaded: " + Application.loadedLevelName + ", screen colour red: " + player.m.material.color.r.ToString("F2"));
+		Console.WriteLine("Level loaded: " + Application.loadedLevelName);
 	}
 }

@@ -13,7 +13,7 @@ namespace UnityEngine
 		internal bool destroyed;
 
 		public static void Destroy(Object obj, float t = 0) { Host.destroys.Add((obj, Host.time + t)); }
-		public static void DestroyObject(Object obj, float t = 0) { Destroy(obj, t); }
+		public static void DestroyObject(Object obj) { Destroy(obj); }
 
 		public static Object Instantiate(Object original)
 		{
@@ -25,10 +25,9 @@ namespace UnityEngine
 		static GameObject Clone(GameObject source, Transform parent)
 		{
 			var g = new GameObject(source.name) { tag = source.tag, activeSelf = source.activeSelf };
-			g.transform.parentT = parent;
-			parent?.children.Add(g.transform);
-			g.transform.localPos = parent == null ? source.transform.position : source.transform.localPos;
-			g.transform.localRotation = parent == null ? source.transform.rotation : source.transform.localRotation;
+			g.transform.position = source.transform.position;
+			g.transform.rotation = source.transform.rotation;
+			g.transform.parent = parent;
 			foreach (var c in source.components.Where(c => !(c is Transform)))
 			{
 				var k = (Component)c.MemberwiseClone();
@@ -100,12 +99,12 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		public void SendMessageUpwards(string methodName, object value = null)
 		{
 			bool found = false;
 			for (var t = transform; t != null; t = t.parent)
 				found |= t.gameObject.Deliver(methodName, value);
-			Require(found, methodName, options);
+			Require(found, methodName, SendMessageOptions.RequireReceiver);
 		}
 
 		static void Require(bool found, string methodName, SendMessageOptions options)
@@ -137,8 +136,8 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>() where T : Component => gameObject.GetComponentInChildren<T>();
 		public T[] GetComponentsInChildren<T>() where T : Component => gameObject.GetComponentsInChildren<T>();
 		public bool CompareTag(string t) => gameObject.CompareTag(t);
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.SendMessage(methodName, value, options); }
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.SendMessageUpwards(methodName, value, options); }
+		public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
+		public void SendMessageUpwards(string methodName) { gameObject.SendMessageUpwards(methodName); }
 	}
 
 	public class Behaviour : Component
@@ -201,9 +200,7 @@ namespace UnityEngine
 		public void Translate(Vector3 translation, Space relativeTo) { position += relativeTo == Space.Self ? rotation * translation : translation; }
 	}
 
-	/// <summary>
-	/// The host's part, which Unity's player does: the scene, input for the next frame, and the frame loop.
-	/// </summary>
+	// The host's part, which Unity's player does: the scene, input for the next frame and the frame loop.
 	public static class Host
 	{
 		internal class Routine { public MonoBehaviour owner; public IEnumerator it; public float wake; public int frame; }
@@ -217,7 +214,7 @@ namespace UnityEngine
 		static int frameCount;
 		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
-		/// <summary>Empties the scene and resets time, input and the engine's settings.</summary>
+		// Empties the scene and resets time, input and the engine's settings.
 		public static void Clear()
 		{
 			scene.Clear();
@@ -234,16 +231,12 @@ namespace UnityEngine
 			Screen.lockCursor = false;
 		}
 
-		/// <summary>A key (by its KeyCode name) or a button pressed in the next frame.</summary>
+		// A key (by its KeyCode name) or a button pressed or released in the next frame; an axis held until set again.
 		public static void Press(string keyOrButton) { down.Add(keyOrButton); }
-
-		/// <summary>A key (by its KeyCode name) or a button released in the next frame.</summary>
 		public static void Release(string keyOrButton) { up.Add(keyOrButton); }
-
-		/// <summary>An axis value, held until it is set again.</summary>
 		public static void Axis(string axisName, float value) { axes[axisName] = value; }
 
-		/// <summary>Runs one frame of the given length in seconds (unscaled).</summary>
+		// Runs one frame of the given length in seconds, before timeScale.
 		public static void Frame(float seconds)
 		{
 			frameCount++;
