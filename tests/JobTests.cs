@@ -21,6 +21,8 @@ public class JobTests : Scene
 		Host.Axis("Vertical", 1);
 		Host.Axis("Horizontal", -0.5f);
 		Run(0.1f);
+		Screen.lockCursor = false;
+		Run(0.1f);
 		Assert.True(Screen.lockCursor);
 		Assert.Equal(1, Speed(p));
 		Assert.Equal(-0.5f, p.GetComponentInChildren<Animator>().GetFloat("Strafe"));
@@ -249,7 +251,8 @@ public class JobTests : Scene
 		p.transform.position = new Vector3(0, 0.3f, 0);
 		Run(0.1f);
 		Assert.NotNull(text.first[0].GetComponent<Rigidbody>());
-		Assert.Null(text.second[0].GetComponent<Rigidbody>());
+		text.SendMessage("ReachedEnd");
+		Assert.Null(text.second[0].GetComponent<Rigidbody>() ?? text.third[0].GetComponent<Rigidbody>());
 		p.transform.position = new Vector3(0, 0.6f, 0);
 		Run(0.1f);
 		Assert.NotNull(text.second[0].GetComponent<Rigidbody>());

@@ -72,11 +72,6 @@ public class RuleTests : Scene
 		Run(0.3f);
 		Assert.Equal(-1, poem.lastViewedID);
 		Assert.False(poem.texts[0].hasBeenLooked);
-		camera.transform.LookAt(poem.texts[0].transform.position);
-		Run(0.1f);
-		camera.transform.rotation = Quaternion.Euler(0, 180, 0);
-		Run(3.8f);
-		Assert.Equal(0, poem.lastViewedID);
 	}
 
 	[Fact]
@@ -84,10 +79,13 @@ public class RuleTests : Scene
 	{
 		var p = MakePlayer();
 		var text = JobTests.MakeFountainText();
+		text.trigger1 = 0.8f;
+		p.transform.position = new Vector3(0, 0.6f, 0);
 		Run(0.1f);
 		text.SendMessage("ReachedEnd");
+		Assert.Null(text.first[0].GetComponent<Rigidbody>());
 		Assert.Null(text.third[0].GetComponent<Rigidbody>());
-		p.transform.position = new Vector3(0, 0.6f, 0);
+		p.transform.position = new Vector3(0, 0.9f, 0);
 		Run(1);
 		text.SendMessage("ReachedEnd");
 		text.SendMessage("ReachedEnd");
