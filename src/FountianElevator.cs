@@ -7,6 +7,7 @@ public class FountianElevator : MonoBehaviour
 	public AnimationClip up;
 	
 	public bool state = false;
+	bool moving = false;
 	
 	public Player p;
 	public EvilFountain ef;
@@ -32,8 +33,8 @@ public class FountianElevator : MonoBehaviour
 	
 	void Activate()
 	{
-		// Requests during a playing clip are ignored; state false selects Down, true selects Up.
-		if(animation.isPlaying == false)
+		// Requests during the wait or a playing clip are ignored; state false selects Down, true selects Up.
+		if(animation.isPlaying == false && moving == false)
 		{
 			if(state == false)
 				StartCoroutine(Down());
@@ -44,6 +45,7 @@ public class FountianElevator : MonoBehaviour
 	
 	IEnumerator Down()
 	{
+		moving = true;
 		animation.Stop();
 		p.SendMessage("Freeze");
 		yield return new WaitForSeconds(2);
@@ -55,12 +57,14 @@ public class FountianElevator : MonoBehaviour
 	{
 		// Only the downward trip advances the fountain to Stage1.
 		state = true;
+		moving = false;
 		p.SendMessage("Unfreeze");
 		ef.Stage1();
 	}
 	
 	IEnumerator Up()
 	{
+		moving = true;
 		animation.Stop();
 		p.SendMessage("Freeze");
 		yield return new WaitForSeconds(2);
@@ -71,6 +75,7 @@ public class FountianElevator : MonoBehaviour
 	void UpFinished()
 	{
 		state = false;
+		moving = false;
 		p.SendMessage("Unfreeze");
 	}
 }

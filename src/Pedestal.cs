@@ -12,16 +12,32 @@ public class Pedestal : MonoBehaviour
 
 	public bool forRift = true;
 
+	bool playerInside = false;
+
 	void OnTriggerStay (Collider other)
 	{
-		// The press only counts on frames when the player is inside the trigger, not for other
-		// colliders.
+		// Only the player counts as inside the trigger, not other colliders.
+		if (other.CompareTag ("Player"))
+			playerInside = true;
+	}
+
+	void OnTriggerExit (Collider other)
+	{
+		if (other.CompareTag ("Player"))
+			playerInside = false;
+	}
+
+	void Update ()
+	{
+		// The press is read on each rendered frame, and counts while the player is inside the trigger.
 		if (Input.GetButtonDown ("Fire1")) {
-			if (other.CompareTag ("Player")) {
+			if (playerInside) {
 
 				// Both idols and the object must all be held, or the press does nothing.
 				if (player.aquiredIdol1 && player.aquiredIdol2 && player.aquiredObject) {
 
+					// The ending runs once: Update stops here, the coroutine goes on.
+					enabled = false;
 					StartCoroutine (End ());
 				}
 			}

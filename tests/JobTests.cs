@@ -286,6 +286,7 @@ public class JobTests : Scene
 		Host.Axis("Vertical", 1);
 		elevator.SendMessage("Activate");
 		Run(1.9f);
+		elevator.SendMessage("Activate");
 		Assert.Equal(0, Speed(p));
 		Assert.False(animation.isPlaying);
 		Run(0.3f);
