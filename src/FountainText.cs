@@ -14,12 +14,12 @@ public class FountainText : MonoBehaviour {
 	{
 		if(other.CompareTag("Player"))
 		{
-			float yy = other.transform.position.y;
+			float height = other.transform.position.y;
 			
 			// -1 marks a group as already dropped, so each group falls once; a threshold of
 			// exactly -1 never fires.
 			if(trigger1 != -1)
-				if(yy > trigger1)
+				if(height > trigger1)
 				{
 					foreach(GameObject g in first)
 					{
@@ -32,7 +32,7 @@ public class FountainText : MonoBehaviour {
 				}
 			
 			if(trigger2 != -1)
-				if(yy > trigger2)
+				if(height > trigger2)
 				{
 					foreach(GameObject g in second)
 					{

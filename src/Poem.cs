@@ -31,7 +31,6 @@ public class Poem : MonoBehaviour
 
 	void Update () 
 	{
-		Vector3 camPos = new Vector3(Camera.main.transform.position.x, transform.position.y, Camera.main.transform.position.z);
 		for(int i = 0; i < texts.Count; i++)
 			texts[i].transform.LookAt(Camera.main.transform.position);
 		
@@ -90,7 +89,7 @@ public class Poem : MonoBehaviour
 			{
 				// Spreads words along the path from (i+1)/Count; with 4 words: 0.25, 0.5, 0.75, 1,
 				// so none sits at the start.
-				float val = (float)(i+1)/(float)(texts.Count);
+				float val = (float)(i+1)/texts.Count;
 				texts[i].transform.position = iTween.PointOnPath(transforms, val);
 			}
 		}

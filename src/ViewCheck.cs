@@ -4,10 +4,10 @@ public class ViewCheck : MonoBehaviour
 {
 	public static bool IsInCamView (Camera cam, GameObject obj)
 	{
-		Plane[] cameraFrustromPlanes = GeometryUtility.CalculateFrustumPlanes(cam);
+		Plane[] cameraFrustumPlanes = GeometryUtility.CalculateFrustumPlanes(cam);
 		// Tests collider bounds against the frustum: partial overlap counts and occlusion is
 		// ignored.
-		return GeometryUtility.TestPlanesAABB(cameraFrustromPlanes, obj.collider.bounds);
+		return GeometryUtility.TestPlanesAABB(cameraFrustumPlanes, obj.collider.bounds);
 	}
 	
 }
