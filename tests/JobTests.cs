@@ -1,11 +1,11 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>One test for each job of the game, in the order of shared/JOBS.md.</summary>
+/// <summary>One test for each job of the game.</summary>
 public class JobTests : Scene
 {
 	[Fact]
-	public void Job01_MenuKeyOneLoadsScene2AndKeyTwoScene1()
+	public void MenuKeyOneLoadsScene2AndKeyTwoScene1()
 	{
 		Make<SelectGameType>("Menu");
 		Tap("Alpha1");
@@ -15,7 +15,7 @@ public class JobTests : Scene
 	}
 
 	[Fact]
-	public void Job02_PlayerLocksCursorMovesByAxesFreezesAndFades()
+	public void PlayerLocksCursorMovesByAxesFreezesAndFades()
 	{
 		var p = MakePlayer();
 		Host.Axis("Vertical", 1);
@@ -41,7 +41,7 @@ public class JobTests : Scene
 	}
 
 	[Fact]
-	public void Job03_GazeActivatesEyesWithin6AndLooksAtEnemiesWithin10()
+	public void GazeActivatesEyesWithin6AndLooksAtEnemiesWithin10()
 	{
 		MakePlayer();
 		var figure = Make<Eyecontact>("Figure", 0, 0, 8);
@@ -61,7 +61,7 @@ public class JobTests : Scene
 	}
 
 	[Fact]
-	public void Job04_FigureTurnsToCameraOnceAndSnapsBackOutOfView()
+	public void FigureTurnsToCameraOnceAndSnapsBackOutOfView()
 	{
 		var camera = MakeCamera();
 		var figure = Make<Eyecontact>("Figure", 0, 0, 5);
@@ -80,7 +80,7 @@ public class JobTests : Scene
 	}
 
 	[Fact]
-	public void Job05_ViewCheckTestsColliderBoundsAgainstFrustum()
+	public void ViewCheckTestsColliderBoundsAgainstFrustum()
 	{
 		var camera = MakeCamera();
 		var box = Make<BoxCollider>("Box", 0, 0, 5);
@@ -94,7 +94,7 @@ public class JobTests : Scene
 	}
 
 	[Fact]
-	public void Job06_ChangingTextCrossfadesBetweenNearAndFar()
+	public void ChangingTextCrossfadesBetweenNearAndFar()
 	{
 		MakeCamera();
 		var text = Make<ChangingText>("Text", 0, 0, 2);
@@ -115,7 +115,7 @@ public class JobTests : Scene
 	}
 
 	[Fact]
-	public void Job07_PeripheralTextShowsOffCentreAndFadesWhenLookedAt()
+	public void PeripheralTextShowsOffCentreAndFadesWhenLookedAt()
 	{
 		MakeCamera();
 		var text = Make<PeripheralText>("Text", 0, 0, 2);
@@ -134,7 +134,7 @@ public class JobTests : Scene
 	}
 
 	[Fact]
-	public void Job08_MusicStartsSilentRisesInsideMaxDistanceAndFadesBeyond()
+	public void MusicStartsSilentRisesInsideMaxDistanceAndFadesBeyond()
 	{
 		MakeCamera();
 		var source = Make<AudioSource>("Music", 0, 0, 5);
@@ -150,7 +150,7 @@ public class JobTests : Scene
 	}
 
 	[Fact]
-	public void Job09_FogEasesTowardTargetWhilePlayerInside()
+	public void FogEasesTowardTargetWhilePlayerInside()
 	{
 		var p = MakePlayer();
 		var fog = Trigger<FogArea>("Fog", 10);
@@ -165,7 +165,7 @@ public class JobTests : Scene
 	}
 
 	[Fact]
-	public void Job10_TakingTheOrbOpensTheDoor()
+	public void TakingTheOrbOpensTheDoor()
 	{
 		var p = MakePlayer();
 		var orb = Make<PickUpObject>("Orb", 0, 0, 2);
@@ -180,7 +180,7 @@ public class JobTests : Scene
 	}
 
 	[Fact]
-	public void Job11_IdolsAreTakenInViewAndAdvanceTheFountain()
+	public void IdolsAreTakenInViewAndAdvanceTheFountain()
 	{
 		var p = MakePlayer();
 		var idol1 = Make<Idol>("Idol1", 0, 0, 2);
@@ -198,7 +198,7 @@ public class JobTests : Scene
 	}
 
 	[Fact]
-	public void Job12_PoemAdvancesInOrderAndCompletes()
+	public void PoemAdvancesInOrderAndCompletes()
 	{
 		var camera = MakeCamera();
 		var poem = MakePoem(3);
@@ -222,7 +222,7 @@ public class JobTests : Scene
 	}
 
 	[Fact]
-	public void Job13_PoemEditorSetupClonesWordsAndPlacesThemOnThePath()
+	public void PoemEditorSetupClonesWordsAndPlacesThemOnThePath()
 	{
 		var poem = Make<Poem>("Poem");
 		poem.text = "one two three";
@@ -244,7 +244,7 @@ public class JobTests : Scene
 	}
 
 	[Fact]
-	public void Job14_FountainTextDropsEachGroupInTurn()
+	public void FountainTextDropsEachGroupInTurn()
 	{
 		var p = MakePlayer();
 		var text = MakeFountainText();
@@ -263,7 +263,7 @@ public class JobTests : Scene
 	}
 
 	[Fact]
-	public void Job15_PeripheralGazeFillsTheScaleAndActivatesTheElevator()
+	public void PeripheralGazeFillsTheScaleAndActivatesTheElevator()
 	{
 		var (p, scale) = MakeScale();
 		var controller = GameObject.FindGameObjectWithTag("GameController");
@@ -279,7 +279,7 @@ public class JobTests : Scene
 	}
 
 	[Fact]
-	public void Job16_ElevatorFreezesRidesDownAndGivesStage1()
+	public void ElevatorFreezesRidesDownAndGivesStage1()
 	{
 		var (p, elevator) = MakeElevator();
 		var animation = elevator.animation;
@@ -303,7 +303,7 @@ public class JobTests : Scene
 	}
 
 	[Fact]
-	public void Job17_EvilFountainStagesSwitchTheirObjectsOn()
+	public void EvilFountainStagesSwitchTheirObjectsOn()
 	{
 		var ef = MakeFountain();
 		ef.Stage2();
@@ -314,7 +314,7 @@ public class JobTests : Scene
 	}
 
 	[Fact]
-	public void Job18_PedestalWithAllItemsEndsTheGame()
+	public void PedestalWithAllItemsEndsTheGame()
 	{
 		var (p, pedestal) = MakePedestal();
 		p.GetTheObject();
@@ -333,7 +333,7 @@ public class JobTests : Scene
 	}
 
 	[Fact]
-	public void Job19_ExitAfter20SecondsInsideLoadsWin()
+	public void ExitAfter20SecondsInsideLoadsWin()
 	{
 		var p = MakePlayer();
 		Trigger<Exit>("Exit", 4);
@@ -347,7 +347,7 @@ public class JobTests : Scene
 	}
 
 	[Fact]
-	public void Job20_TriggerEventRelaysEnterAndExitMessages()
+	public void TriggerEventRelaysEnterAndExitMessages()
 	{
 		var p = MakePlayer();
 		var relay = Trigger<TriggerEvent>("Relay", 4);
